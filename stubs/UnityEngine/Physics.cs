@@ -1,6 +1,7 @@
-// Stand-in for Unity's physics: not Unity. Colliders are taken as world-space boxes; after each
-// physics step a new overlap of colliders of different roots sends the Enter message, its end the
-// Exit message, to each collider's object and to its root.
+// Stand-in for Unity's physics: not Unity. Colliders are taken as world-space boxes, a turned box
+// as the box around it (as Unity's bounds are). After each physics step a new overlap of colliders
+// of different roots sends the Enter message, its end the Exit message, to each collider's object
+// and to its root.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +16,13 @@ namespace UnityEngine {
 
 	public class BoxCollider : Collider {
 		public Vector3 center, size = Vector3.one;
-		internal override (Vector3, Vector3) Box() => (transform.position + transform.rotation * center, size / 2);
+		internal override (Vector3, Vector3) Box() {
+			Quaternion r = transform.rotation;
+			Vector3 h = size / 2;
+			return (transform.position + r * center, Abs(r * new Vector3(h.x, 0, 0)) + Abs(r * new Vector3(0, h.y, 0)) + Abs(r * new Vector3(0, 0, h.z)));
+		}
+
+		static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
 	}
 
 	public class SphereCollider : Collider {
