@@ -59,6 +59,10 @@ public static class Program {
 		return P;
 	}
 
+	static string Marker (GameObject G) {
+		return ", map icon " + G.GetComponent<MapMarker>().markerSprite;
+	}
+
 	static void Show () {
 		foreach (Text T in Scenes.Texts) {
 			if (T.gameObject.activeInHierarchy) Debug.Log(T.name + ": " + T.text);
@@ -68,6 +72,9 @@ public static class Program {
 		if (B != null) {
 			object Health = typeof(Player_BehaviourController).GetField("HealthValue", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(B);
 			Debug.Log("Player " + B.transform.position + " health " + Health + " weapon " + B.PlayerState);
+		}
+		foreach (GameObject Shot in GameObject.FindGameObjectsWithTag("Player")) {
+			if (Shot.name != "Player") Debug.Log("Player's " + Shot.name + " " + Shot.transform.position);
 		}
 		foreach (GameObject E in GameObject.FindGameObjectsWithTag("Enemy")) {
 			Enemy_Behaviour G = E.GetComponent<Enemy_Behaviour>();
@@ -79,14 +86,14 @@ public static class Program {
 		GameObject Dragon = GameObject.Find("Dragon");
 		if (Dragon != null) {
 			Dragon_Behavior F = Dragon.GetComponent<Dragon_Behavior>();
-			Debug.Log("Dragon " + Dragon.transform.position + (F.MoveAway_Chk ? " flying off" : F.Alert_Chk ? " breathing fire" : " on its path"));
+			Debug.Log("Dragon " + Dragon.transform.position + (F.MoveAway_Chk ? " flying off" : F.Alert_Chk ? " breathing fire" : " on its path") + Marker(Dragon));
 		}
 		foreach (string Name in new[] { "Horse", "PoliceCar" }) {
 			GameObject H = GameObject.Find(Name);
 			if (H != null) Debug.Log(Name + " " + H.transform.position + (H.GetComponent<hoMove>().enabled ? " on its path" : " alerted"));
 		}
 		GameObject Tower = GameObject.Find("Watch_Tower");
-		if (Tower != null) Debug.Log("Watch_Tower " + (Tower.GetComponent<Watch_Tower>().Alert ? "alerted" : "sweeping"));
+		if (Tower != null) Debug.Log("Watch_Tower " + (Tower.GetComponent<Watch_Tower>().Alert ? "alerted" : "sweeping") + Marker(Tower));
 		Debug.Log("Saved: " + string.Join(", ", Saved.Where(PlayerPrefs.HasKey).Select(K =>
 			K + "=" + (K == "unlockedMissions" ? PlayerPrefs.GetString(K) : K == "Xp" ? PlayerPrefs.GetFloat(K).ToString(CultureInfo.InvariantCulture) : PlayerPrefs.GetInt(K).ToString()))));
 	}

@@ -31,6 +31,7 @@ public class Arroq_Move : MonoBehaviour {
 
 	IEnumerator Destroy_Me() {
 		yield return new WaitForSeconds(1.0f);
+		Destroy(this.gameObject);
 	}
 
 	void OnCollisionEnter(Collision Col_Obj) {

@@ -30,6 +30,7 @@ public class Dragon_Behavior : MonoBehaviour
     void Start () {
         Player = GameObject.Find("Player");
         Anim = gameObject.GetComponent<Animation>();
+        StartCoroutine(RedBlue_Icon());
         if (!Constants.isSoundOn()) {
             gameObject.GetComponent<AudioSource>().Stop();
         }

@@ -120,6 +120,9 @@ public class Watch_Tower : MonoBehaviour {
 
 	IEnumerator RedBlue_Icon()
 	{
-		yield return new WaitForSeconds(0);
+		gameObject.GetComponent<MapMarker>().markerSprite = C_Icon[N];
+		yield return new WaitForSeconds(0.25f);
+		N = 1 - N;
+		StartCoroutine(RedBlue_Icon());
 	}
 }
