@@ -50,7 +50,11 @@ namespace UnityEngine {
 			bools[name] = value;
 			if (value && !was) Engine.Fire(gameObject, events, name);
 		}
-		public void SetTrigger(string name) => Engine.Fire(gameObject, events, name);
+		// As in Unity, GetBool reads a trigger as set; nothing here consumes it.
+		public void SetTrigger(string name) {
+			bools[name] = true;
+			Engine.Fire(gameObject, events, name);
+		}
 		public void Rebind() {
 			floats.Clear();
 			bools.Clear();
