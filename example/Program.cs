@@ -92,6 +92,8 @@ public static class Program {
 			GameObject H = GameObject.Find(Name);
 			if (H != null) Debug.Log(Name + " " + H.transform.position + (H.GetComponent<hoMove>().enabled ? " on its path" : " alerted"));
 		}
+		GameObject Test = GameObject.Find("Test");
+		if (Test != null) Debug.Log("Test " + Test.transform.position + " facing " + Test.transform.forward);
 		GameObject Tower = GameObject.Find("Watch_Tower");
 		if (Tower != null) Debug.Log("Watch_Tower " + (Tower.GetComponent<Watch_Tower>().Alert ? "alerted" : "sweeping") + Marker(Tower));
 		Debug.Log("Saved: " + string.Join(", ", Saved.Where(PlayerPrefs.HasKey).Select(K =>
