@@ -60,18 +60,25 @@ public static class Program {
 	}
 
 	static string Marker (GameObject G) {
-		return ", map icon " + G.GetComponent<MapMarker>().markerSprite;
+		return ", map icon " + (G.GetComponent<MapMarker>().markerSprite?.name ?? "none");
 	}
 
 	static void Show () {
 		foreach (Text T in Scenes.Texts) {
 			if (T.gameObject.activeInHierarchy) Debug.Log(T.name + ": " + T.text);
 		}
+		foreach (Image I in Scenes.Images) {
+			if (I.gameObject.activeInHierarchy) Debug.Log(I.name + " fill " + I.fillAmount.ToString(CultureInfo.InvariantCulture));
+		}
 		Debug.Log("Shown: " + string.Join(", ", Scenes.Panels.Where(P => P.activeInHierarchy).Select(P => P.name)));
+		GameObject Fader = GameObject.Find("Fader");
+		if (Fader != null) Debug.Log("Fader: " + string.Join(", ", new[] { "FadeIn", "FadeOut" }.Where(Fader.GetComponent<Animator>().GetBool)));
+		GameObject Cam = GameObject.Find("Main Camera");
+		if (Cam != null) Debug.Log("Camera " + Cam.transform.position);
 		Player_BehaviourController B = Player_BehaviourController.Instance;
 		if (B != null) {
 			object Health = typeof(Player_BehaviourController).GetField("HealthValue", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(B);
-			Debug.Log("Player " + B.transform.position + " health " + Health + " weapon " + B.PlayerState);
+			Debug.Log("Player " + B.transform.position + (B.Crawl_Check ? " prone" : B.Crouch_Check ? " crouched" : " standing") + " health " + Health + " weapon " + B.PlayerState);
 		}
 		foreach (GameObject Shot in GameObject.FindGameObjectsWithTag("Player")) {
 			if (Shot.name != "Player") Debug.Log("Player's " + Shot.name + " " + Shot.transform.position);
@@ -90,7 +97,7 @@ public static class Program {
 		}
 		foreach (string Name in new[] { "Horse", "PoliceCar" }) {
 			GameObject H = GameObject.Find(Name);
-			if (H != null) Debug.Log(Name + " " + H.transform.position + (H.GetComponent<hoMove>().enabled ? " on its path" : " alerted"));
+			if (H != null) Debug.Log(Name + " " + H.transform.position + (H.GetComponent<hoMove>().enabled ? " on its path" : " alerted") + Marker(H));
 		}
 		GameObject Test = GameObject.Find("Test");
 		if (Test != null) Debug.Log("Test " + Test.transform.position + " facing " + Test.transform.forward);

@@ -11,6 +11,7 @@ public static class Scenes {
 	public static EasyJoystick Joystick;
 	public static readonly List<Text> Texts = new List<Text>();
 	public static readonly List<GameObject> Panels = new List<GameObject>();
+	public static readonly List<Image> Images = new List<Image>();
 	static GameObject Enemy, Thrown_Axe, Arrow, Tower_Arrow, Key;
 	static GameObject[] Drops;
 
@@ -25,12 +26,13 @@ public static class Scenes {
 	static void Menu () {
 		Texts.Clear();
 		Panels.Clear();
+		Images.Clear();
 		Make("Mission_Selection").AddComponent<MissionSelectionUI>().Mission_No = Mission;
 		PlayerPrefs.SetInt("Level", Level);
 		LoadingBar Bar = Make("LoadingBar").AddComponent<LoadingBar>();
 		Bar.ContinueBtn = Panel("Continue_Button", Bar.gameObject, true);
 		Bar.ProgressBarPanel = Panel("Progress_Panel", Bar.gameObject);
-		Bar.loadingSlider = Make("Progress_Bar", Bar.ProgressBarPanel).AddComponent<Image>();
+		Bar.loadingSlider = Fill("Progress_Bar", Bar.ProgressBarPanel);
 		Bar.loadingSlider.fillAmount = 0;
 		Bar.SceneName = "Gameplay";
 	}
@@ -38,6 +40,7 @@ public static class Scenes {
 	static void Gameplay () {
 		Texts.Clear();
 		Panels.Clear();
+		Images.Clear();
 		// The camera comes first, so that it takes its offset before the level places the player.
 		GameObject Cam = Make("Main Camera", null, 0, 8, -10);
 		Cam.AddComponent<AudioSource>();
@@ -68,7 +71,7 @@ public static class Scenes {
 		GC.Lvl_Failed = Panel("Level_Failed", Canvas);
 		GC.Cash_Txt = Label("Cash", GC.Lvl_Failed);
 		GC.Msg_Txt = Label("Message", GC.Lvl_Failed);
-		GC.Xp_Img = Make("Xp", GC.Lvl_Failed).AddComponent<Image>();
+		GC.Xp_Img = Fill("Xp", GC.Lvl_Failed);
 		GC.ContinueBtns = new[] { Panel("Video_Continue_Button", GC.Lvl_Failed), Panel("Gold_Continue_Button", GC.Lvl_Failed), Panel("Continue_Button", GC.Lvl_Failed) };
 		GC.Lvl_Paused = Panel("Level_Paused", Canvas);
 		GC.Pk_Msg = Panel("Weapon_Picked_Message", Canvas);
@@ -146,7 +149,7 @@ public static class Scenes {
 		Tips.gameController = GC;
 		GameObject Fader = Make("Fader", Canvas);
 		Fader.AddComponent<Animator>();
-		GameObject Tip = Panel("Tutorial_Tip", Canvas), Message = Panel("Tutorial_Message", Canvas);
+		GameObject Tip = Panel("Tutorial_Tip", Canvas), Message = Panel("Tutorial_Message", Tip);
 		GameObject[] Steps = new GameObject[6];
 		for (int i = 0; i < 6; i++) Steps[i] = Panel("Panel" + (i + 1), Tutorial.Tutorial_Panel, i == 0);
 		for (int i = 0; i < 5; i++) {
@@ -352,6 +355,12 @@ public static class Scenes {
 		T.text = Value;
 		Texts.Add(T);
 		return T;
+	}
+
+	static Image Fill (string Name, GameObject Parent) {
+		Image I = Make(Name, Parent).AddComponent<Image>();
+		Images.Add(I);
+		return I;
 	}
 
 	static GameObject Pickup (string Name) {

@@ -25,6 +25,16 @@ public class EnemyTests {
 		Assert.False(G.Enemy_Anim.GetBool(Attack));
 		Run(Delay);
 		Assert.True(G.Enemy_Anim.GetBool(Attack));
+		// Walking off, the player crosses the guard's reach every few frames: one hit a clip at most.
+		float Clip = G.Enemy_Anim.events[Attack].Max(E => E.Item1);
+		Stick(0, -0.6f);
+		int Hits = 0;
+		for (int i = 0; i < 175; i++) {
+			string Health = Hud(2);
+			Run(0.02f);
+			if (Hud(2) != Health) Hits++;
+		}
+		Assert.InRange(Hits, 0, (int)System.Math.Ceiling(3.5f / Clip));
 	}
 
 	[Fact]

@@ -18,7 +18,7 @@ public class TutorialTests {
 		Tap("Panel1", "FadeIn");
 		Assert.True(Find<Animator>("Fader").GetBool("FadeOut") && Find<Animator>("Fader").GetBool("FadeIn"));
 		for (int i = 1; i < 6; i++) Tap("Panel" + i, "Next");
-		Assert.True(Shown("Panel6") && !Shown("Panel5") && !Shown("Tutorial_Tip"));
+		Assert.True(Shown("Panel6") && !Shown("Panel5") && !Shown("Tutorial_Tip") && !Shown("Tutorial_Message"));
 		Run(2.4f);
 		Assert.True(Shown("Tutorial_Panel"));
 		Run(0.2f);

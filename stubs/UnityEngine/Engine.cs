@@ -63,6 +63,8 @@ namespace UnityEngine {
 			}
 			Each("Update");
 			Resume();
+			foreach (Behaviour b in Live())
+				if (b is Animator a && a.isActiveAndEnabled) a.Look();
 			foreach (var t in timers.Where(t => t.at <= time + 1e-6).ToList()) {
 				timers.Remove(t);
 				if (t.owner != null) t.act();

@@ -41,14 +41,28 @@ namespace UnityEngine {
 		public float speed = 1;
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		// Each bool as this animator last looked at it, and when the clip it last started ends.
+		readonly Dictionary<string, bool> looked = new Dictionary<string, bool>();
+		readonly Dictionary<string, double> playing = new Dictionary<string, double>();
 
 		public void SetFloat(string name, float value) => floats[name] = value;
 		public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0;
 		public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
 		public void SetBool(string name, bool value) {
-			bool was = GetBool(name);
 			bools[name] = value;
-			if (value && !was) Engine.Fire(gameObject, events, name);
+			if (!looked.ContainsKey(name)) looked[name] = false;
+		}
+		// Once a frame, after Update and the coroutines: a bool set since the last look starts its
+		// clip, unless that clip is still playing; it lasts until its last event.
+		internal void Look() {
+			foreach (string name in looked.Keys.ToList()) {
+				bool set = GetBool(name);
+				if (set && !looked[name] && !(playing.TryGetValue(name, out double end) && Engine.time < end - 1e-6)) {
+					playing[name] = Engine.time + (events.TryGetValue(name, out var list) ? list.Max(e => e.Item1) : 0);
+					Engine.Fire(gameObject, events, name);
+				}
+				looked[name] = set;
+			}
 		}
 		// As in Unity, GetBool reads a trigger as set; nothing here consumes it.
 		public void SetTrigger(string name) {
