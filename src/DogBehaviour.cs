@@ -83,7 +83,7 @@ public class DogBehaviour : MonoBehaviour
         // Walk goes false so that only one Stay_Idle runs while the dog waits at a point.
         if (SB == StartBehviour.Walking && Nav.remainingDistance <= 0.1f && Walk && !Alert_Chk)
         {
-            StartCoroutine(Stay_Idle());
+            StartCoroutine("Stay_Idle");
             Walk = false;
         }
 
@@ -100,7 +100,7 @@ public class DogBehaviour : MonoBehaviour
                 Run_Chk = true;
             }
 
-            else if (Run_Chk && Speed > 2.15f)
+            else if ((Run_Chk || Alert_Chk && Nav.speed == 0) && Speed > 2.15f)
             {
                 Nav.enabled = true;
                 // This ends the self-repeating Attack loop. Nav is re-enabled because Attack
@@ -150,6 +150,7 @@ public class DogBehaviour : MonoBehaviour
     public void Alert()
     {
         Walk = false;
+        StopCoroutine("Stay_Idle");
         Anim.Play("run");
         Anim["run"].speed = 1.25f;
         Nav.speed = 4f;

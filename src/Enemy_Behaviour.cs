@@ -115,7 +115,7 @@ public class Enemy_Behaviour : EnemyCommonBehaviour {
 
 	void Update () 
 	{
-		if (Player.gameObject != null)
+		if (Player.gameObject != null && EnemyHealth > 0)
 		{
  			// Close-range detection runs only while the guard is not already chasing or attacking,
  			// so a fast player does not restart the alert every frame.
@@ -201,7 +201,7 @@ public class Enemy_Behaviour : EnemyCommonBehaviour {
 	{
 		Diactive_AllAnimationBools ();
 		Enemy_CurrentState = Enemy_Behavior.Attacking;
-		StopCoroutine (Attack());
+		StopAllCoroutines ();
 		StartCoroutine (Attack ());
 	}
 

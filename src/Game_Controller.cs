@@ -416,6 +416,7 @@ public class Game_Controller : MonoBehaviour {
 		if (TotalTime <= 100) {
 			TotalTime = 100;
 		}
+		Time_Chk = false;
 		if (Constants.isSoundOn()) {
 			gameObject.GetComponent<AudioSource> ().enabled = false;
 		}

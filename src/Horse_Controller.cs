@@ -150,13 +150,16 @@ public class Horse_Controller : MonoBehaviour
     {
         yield return new WaitForSeconds(0.5f);
         gameObject.GetComponent<AudioSource>().clip = HorseSounds[0];
-        gameObject.GetComponent<AudioSource>().Play();
+        if (Constants.isSoundOn())
+        {
+            gameObject.GetComponent<AudioSource>().Play();
+        }
     }
     IEnumerator DetectPlayer()
     {
         yield return new WaitForSeconds(0.5f);
         // The player is checked every 0.5 s, and the horse is alerted within 10 units.
-        if (Vector3.Distance(gameObject.transform.position, Player.transform.position) < 10)
+        if (gameObject.GetComponent<hoMove>().enabled && Vector3.Distance(gameObject.transform.position, Player.transform.position) < 10)
         {
             Alert();
         }          

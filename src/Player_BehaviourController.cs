@@ -559,7 +559,7 @@ public class Player_BehaviourController : MonoBehaviour {
 
 		Btn_PressedChk = true;
 
-		StartCoroutine(Remove_HitEffects());
+		StartCoroutine("Remove_HitEffects");
 	}
 
 	/// <summary>
@@ -581,7 +581,7 @@ public class Player_BehaviourController : MonoBehaviour {
 				collision.gameObject.GetComponent<BoxCollider>().enabled = false;
 			}
 
-			StopCoroutine(Remove_HitEffects());
+			StopCoroutine("Remove_HitEffects");
 			Hit();
 
 			switch(collision.gameObject.name)

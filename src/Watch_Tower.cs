@@ -86,7 +86,7 @@ public class Watch_Tower : MonoBehaviour {
 
 		StopAllCoroutines();
 
-		StartCoroutine(Generate_Arrow());
+		StartCoroutine("Generate_Arrow");
 
 		if(Constants.isSoundOn())
 		{
@@ -101,12 +101,11 @@ public class Watch_Tower : MonoBehaviour {
 		StartCoroutine(Rotate_CAM());
 		StartCoroutine(RedBlue_Icon());
 
-		StopCoroutine(Generate_Arrow());
+		StopCoroutine("Generate_Arrow");
 	}
 
 	IEnumerator Generate_Arrow()
 	{
-		// The first arrow fires even if Alert was cleared during this wait.
 		yield return new WaitForSeconds(1.5f);
 
 		GameObject Ar = Instantiate(Arrow,Archer_Aim.transform.position,Archer_Aim.transform.rotation) as GameObject;
@@ -114,7 +113,7 @@ public class Watch_Tower : MonoBehaviour {
 
 		if(Alert)
 		{
-			StartCoroutine(Generate_Arrow());
+			StartCoroutine("Generate_Arrow");
 		}
 	}
 

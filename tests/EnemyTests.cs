@@ -55,15 +55,33 @@ public class EnemyTests {
 	[Theory]
 	[InlineData(3.4f, 0.6f, true, true), InlineData(3.4f, 0.4f, true, false), InlineData(3.6f, 0.6f, true, false)]
 	[InlineData(2.4f, 0.2f, false, true), InlineData(2.4f, 0.2f, true, false), InlineData(2.6f, 0.2f, false, false)]
-	public void A_guard_notices_a_moving_player_close_by (float Distance, float Stick_Y, bool Eyes, bool Noticed) {
+	[InlineData(3.4f, 0.6f, true, false, true)]
+	public void A_guard_notices_a_moving_player_close_by (float Distance, float Stick_Y, bool Eyes, bool Noticed, bool Dead = false) {
 		Level();
 		Enemy_Behaviour G = Guards[2];
 		if (!Eyes) Object.Destroy(G.Enemy_E);
+		if (Dead) G.Enemy_Heatlh(100);
 		Put(P, -8, 8 - Distance);
 		Run(0.02f);
 		Stick(0, Stick_Y);
 		Run(0.02f);
 		Assert.Equal(Noticed, G.Enemy_CurrentState == EnemyCommonBehaviour.Enemy_Behavior.Alert);
+	}
+
+	[Fact]
+	public void A_guard_noticing_the_player_within_its_reach_attacks_in_one_cycle () {
+		Level();
+		Enemy_Behaviour G = Guards[1];
+		Put(P, G.transform.position.x, G.transform.position.z - 2);
+		Run(0.02f);
+		Stick(0, 0.6f);
+		Run(0.02f);
+		Stick(0, 0);
+		Assert.True(G.Alert_Chk);
+		Run(0.5f);
+		Assert.True(G.Enemy_Anim.GetBool("BatAttack"));
+		Run(0.7f);
+		Assert.False(G.Enemy_Anim.GetBool("BatAttack"));
 	}
 
 	[Theory, InlineData(0, 1.5f), InlineData(1, 2.5f), InlineData(2, 1.5f), InlineData(3, 4.5f)]
@@ -81,10 +99,14 @@ public class EnemyTests {
 		Level();
 		Enemy_Behaviour O = Find<Enemy_Behaviour>("PatrolOfficer");
 		Assert.Equal(O.Map_Marker, O.GetComponent<MapMarker>().markerSprite);
+		O.Alert();
+		Run(0.1f);
+		Assert.Equal(EnemyCommonBehaviour.Enemy_Behavior.Running, O.Enemy_CurrentState);
 		O.Enemy_Heatlh(60);
 		O.Enemy_Heatlh(40);
+		Vector3 Fell = O.transform.position;
 		Run(2.4f);
-		Assert.False(O == null);
+		Assert.Equal(Fell, O.transform.position);
 		Run(0.2f);
 		Assert.True(O == null);
 		Assert.Equal("0", Hud(0));
@@ -158,10 +180,17 @@ public class EnemyTests {
 		Put(P, 30, 15.9f);
 		Run(0.02f);
 		Assert.True(A.IsPlaying("run"));
-		Run(3);
+		Put(P, 30, 22);
+		Run(2.5f);
+		Assert.True(A.IsPlaying("run"));
+		Run(2);
 		Assert.InRange(Vector3.Distance(Dog.transform.position, P.transform.position), 2, 2.15f);
 		Assert.NotEqual("100%", Hud(2));
-		for (int i = 0; i < 5; i++) Press("Attack");
+		Press("Attack");
+		Put(P, 30, P.transform.position.z + 4);
+		Run(2);
+		Assert.InRange(Vector3.Distance(Dog.transform.position, P.transform.position), 2, 2.15f);
+		for (int i = 0; i < 4; i++) Press("Attack");
 		Assert.True(A.IsPlaying("getHit"));
 		Press("Attack");
 		Assert.True(A.IsPlaying("death"));
@@ -212,6 +241,8 @@ public class EnemyTests {
 		Run(0.04f);
 		Assert.False(Car.GetComponent<hoMove>().enabled);
 		Assert.True(Car.GetComponent<Horse_Controller>().Alert_Eyes.activeSelf);
+		Run(1);
+		Assert.Single(Car.GetComponent<AudioSource>().played, C => C == Car.GetComponent<Horse_Controller>().HorseSounds[3]);
 	}
 
 	[Fact]

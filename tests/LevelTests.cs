@@ -42,6 +42,12 @@ public class LevelTests {
 		Assert.True(Shown("Level_Failed"));
 		Assert.Equal(0, Time.timeScale);
 		Assert.Single(GC.Cam.GetComponent<AudioSource>().played);
+		Tap("Game_Controller", "Vid_Continue_Btn");
+		Tap("Game_Controller", "Continue");
+		foreach (Enemy_Behaviour G in Guards.Append(Find<Enemy_Behaviour>("PatrolOfficer"))) G.Enemy_Heatlh(100);
+		Run(103.1f);
+		Assert.True(Shown("Level_Failed"));
+		Assert.Equal(2, GC.Cam.GetComponent<AudioSource>().played.Count);
 	}
 
 	[Fact]

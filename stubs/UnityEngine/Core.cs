@@ -143,6 +143,7 @@ namespace UnityEngine {
 
 	public class Coroutine {
 		internal IEnumerator body;
+		internal string name;
 		internal bool done;
 		internal double wake;
 		internal int frame;
@@ -157,13 +158,22 @@ namespace UnityEngine {
 		internal readonly List<Coroutine> routines = new List<Coroutine>();
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
-		public Coroutine StartCoroutine(string methodName) =>
-			Engine.StartRoutine(this, (IEnumerator)Engine.Find(GetType(), methodName).Invoke(this, null));
+		public Coroutine StartCoroutine(string methodName) {
+			Coroutine r = Engine.StartRoutine(this, (IEnumerator)Engine.Find(GetType(), methodName).Invoke(this, null));
+			if (r != null) r.name = methodName;
+			return r;
+		}
 
 		// Stops the coroutine started with this same enumerator.
 		public void StopCoroutine(IEnumerator routine) {
 			foreach (Coroutine r in routines)
 				if (r.body == routine) r.done = true;
+		}
+
+		// Stops the coroutines started with this method's name.
+		public void StopCoroutine(string methodName) {
+			foreach (Coroutine r in routines)
+				if (r.name == methodName) r.done = true;
 		}
 
 		public void StopAllCoroutines() {
