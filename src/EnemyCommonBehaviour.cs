@@ -56,8 +56,8 @@ public class EnemyCommonBehaviour : MonoBehaviour
         Enemy_Anim.SetBool(Enemy_Attack, true);
         yield return new WaitForSeconds(Attack_Time);
         // Attack and Stop_Attack start each other, so one cycle lasts Attack_Time plus Delay_Time
-        // and repeats until StopAllCoroutines runs on death.
-        StartCoroutine(Stop_Attack());
+        // and repeats until a hit stops it or StopAllCoroutines runs on death.
+        StartCoroutine("Stop_Attack");
     }
     public IEnumerator Stop_Attack()
     {
@@ -65,7 +65,7 @@ public class EnemyCommonBehaviour : MonoBehaviour
         EnemyCurrentState_Var = 0;
         Enemy_Anim.speed = 1;
         yield return new WaitForSeconds(Delay_Time);
-        StartCoroutine(Attack());
+        StartCoroutine("Attack");
     }
 
     public void Alert()
@@ -111,7 +111,7 @@ public class EnemyCommonBehaviour : MonoBehaviour
     public IEnumerator AttackNow()
     {
         yield return new WaitForSeconds(1f);
-        StartCoroutine(Attack());
+        StartCoroutine("Attack");
     }
 
     public void Run_Behind_Player()
@@ -146,8 +146,8 @@ public class EnemyCommonBehaviour : MonoBehaviour
         {
             Enemy_Anim.SetTrigger("Hit");
             BloodEffect.GetComponent<ParticleSystem>().Play();
-            StopCoroutine(Attack());
-            StopCoroutine(Stop_Attack());
+            StopCoroutine("Attack");
+            StopCoroutine("Stop_Attack");
             // Picks clip 8 or 9.
             Play_Sound(EnemySounds[Random.Range(8, 10)]);
         }
@@ -227,7 +227,7 @@ public class EnemyCommonBehaviour : MonoBehaviour
     {
         Play_Sound(EnemySounds[Random.Range(0, 3)]);
         BloodEffect.GetComponent<ParticleSystem>().Play();
-        StopCoroutine(Attack());
+        StopCoroutine("Attack");
     }
 
     // SOUNDS

@@ -202,7 +202,7 @@ public class Enemy_Behaviour : EnemyCommonBehaviour {
 		Diactive_AllAnimationBools ();
 		Enemy_CurrentState = Enemy_Behavior.Attacking;
 		StopAllCoroutines ();
-		StartCoroutine (Attack ());
+		StartCoroutine ("Attack");
 	}
 
 	void Enemy_Run ()

@@ -27,7 +27,7 @@ public class Horse_Controller : MonoBehaviour
     {
         Player = GameObject.Find("Player");
         Anim = gameObject.GetComponent<Animation>();
-        if (gameObject.name == "PoliceCar")
+        if (gameObject.name == "PoliceCar" || gameObject.name == "Horse")
         {
             StartCoroutine(RedBlue_Icon());
             StartCoroutine(DetectPlayer());

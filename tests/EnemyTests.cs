@@ -246,12 +246,12 @@ public class EnemyTests {
 	}
 
 	[Fact]
-	public void An_alerted_horse_rears_up_within_4_and_its_rider_becomes_an_alerted_knife_officer () {
+	public void A_horse_notices_the_player_within_10_chases_rears_up_within_4_and_its_rider_becomes_an_alerted_knife_officer () {
 		Level();
 		GameObject Horse = GameObject.Find("Horse");
-		Put(P, 6, -20);
-		Tap("Game_Controller", "Alert_AllCrusiers");
-		Run(2);
+		// Behind the horse, out of its sight cones.
+		Put(P, Horse.transform.position.x - 8, -30);
+		Run(2.2f);
 		Assert.True(Horse.GetComponent<Animation>().IsPlaying("horseTwoLegs"));
 		Assert.InRange(Vector3.Distance(Horse.transform.position, P.transform.position), 3.85f, 4);
 		Put(P, 6, -10);
