@@ -1,6 +1,6 @@
 // Stand-in for Unity's components and assets (NavMeshAgent, Animator, Animation, AudioSource,
-// renderers, PlayerPrefs, Debug, UI) and for the ad service: not Unity. Nothing is drawn or heard; the holders keep what
-// the scripts set, and the agent walks in a straight line over the ground.
+// renderers, PlayerPrefs, Debug, UI) and for the ad service: not Unity. Nothing is drawn or heard;
+// the holders keep what the scripts set, and the agent walks in a straight line over the ground.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
