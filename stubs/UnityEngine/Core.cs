@@ -187,26 +187,24 @@ namespace UnityEngine {
 	}
 
 	public class Transform : Component {
-		Vector3 localPos;
-		Quaternion localRot = Quaternion.identity;
 		Transform parentT;
 		internal readonly List<Transform> children = new List<Transform>();
 
-		public Vector3 localPosition { get => localPos; set => localPos = value; }
-		public Quaternion localRotation { get => localRot; set => localRot = value; }
-		public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
+		public Vector3 localPosition { get; set; }
+		public Quaternion localRotation { get; set; } = Quaternion.identity;
+		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 forward => rotation * Vector3.forward;
 		public Transform root => parentT == null ? this : parentT.root;
 
 		public Vector3 position {
-			get => parentT == null ? localPos : parentT.position + parentT.rotation * localPos;
-			set => localPos = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * (value - parentT.position);
+			get => parentT == null ? localPosition : parentT.position + parentT.rotation * localPosition;
+			set => localPosition = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * (value - parentT.position);
 		}
 
 		public Quaternion rotation {
-			get => parentT == null ? localRot : parentT.rotation * localRot;
-			set => localRot = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
+			get => parentT == null ? localRotation : parentT.rotation * localRotation;
+			set => localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
 		}
 
 		// Keeps the world pose, as Unity does.
@@ -227,7 +225,7 @@ namespace UnityEngine {
 			position += relativeTo == Space.Self ? rotation * translation : translation;
 
 		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self) {
-			if (relativeTo == Space.Self) localRot = localRot * Quaternion.Euler(eulers);
+			if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.Euler(eulers);
 			else rotation = Quaternion.Euler(eulers) * rotation;
 		}
 
